@@ -1,0 +1,156 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using Access_Network_IP;
+using Xunit;
+
+// The form reads Network_Param.txt from the working directory, which is one per process.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class FormTests : IDisposable
+{
+    private readonly string strOldDirectory = Environment.CurrentDirectory;
+    private readonly string strDirectory = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+    private Access_Network_IP_Form form;
+
+    public FormTests()
+    {
+        Directory.CreateDirectory(strDirectory);
+        Environment.CurrentDirectory = strDirectory;
+    }
+
+    public void Dispose()
+    {
+        if (form != null && !form.IsDisposed)
+        {
+            form.Close();
+        }
+        Environment.CurrentDirectory = strOldDirectory;
+        Directory.Delete(strDirectory, true);
+    }
+
+    // Opens the form as Program.Main does, with the given lines in Network_Param.txt (none: no file).
+    private Access_Network_IP_Form Open(params string[] strParamLines)
+    {
+        if (strParamLines.Length > 0)
+        {
+            File.WriteAllLines("Network_Param.txt", strParamLines);
+        }
+        form = new Access_Network_IP_Form();
+        form.Show();
+        Application.DoEvents();
+        return form;
+    }
+
+    private T Find<T>(string strName) where T : Control
+    {
+        return (T)form.Controls.Find(strName, true)[0];
+    }
+
+    private static int FreePort()
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int intPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return intPort;
+    }
+
+    [Fact]
+    public void Start_ShowsBothGroups()
+    {
+        Open("127.0.0.1", "50000");
+        Assert.Equal("Network Parameter", Find<GroupBox>("NetworkParameter_groupBox").Text);
+        Assert.Equal("通信", Find<GroupBox>("通信_groupBox").Text);
+        Assert.True(Find<Button>("送信_button").Visible);
+        Assert.True(Find<TextBox>("送信データ_textBox").Visible);
+        Assert.True(Find<ListBox>("ReceiveData_listBox").Visible);
+    }
+
+    [Fact]
+    public void Start_RestoresAddressAndPortFromFile()
+    {
+        Open("127.0.0.1", "50123");
+        Assert.Equal("127.0.0.1", Find<TextBox>("IP_Address_textBox").Text);
+        Assert.Equal("50123", Find<TextBox>("TCP_PortNumber_textBox").Text);
+    }
+
+    [Fact]
+    public void Start_WithoutFile_UsesDefaults()
+    {
+        Open();
+        Assert.Equal("192.168.4.1", Find<TextBox>("IP_Address_textBox").Text);
+        Assert.Equal("50000", Find<TextBox>("TCP_PortNumber_textBox").Text);
+    }
+
+    [Fact]
+    public void Close_SavesFieldsAndKeepsPreviousFileAsOld()
+    {
+        Open("127.0.0.1", "50000");
+        Find<TextBox>("TCP_PortNumber_textBox").Text = "50001";
+        form.Close();
+        Assert.Equal(new[] { "127.0.0.1", "50001" }, File.ReadAllLines("Network_Param.txt"));
+        Assert.Equal(new[] { "127.0.0.1", "50000" }, File.ReadAllLines("Network_Param.old"));
+    }
+
+    [Theory]
+    [InlineData("127.0.0.x", "50000", "サーバアドレスが正しくありません。")]
+    [InlineData("127.0.0.1", "port", "ポート番号が正しくありません。")]
+    [InlineData("127.0.0.1", null, null)]
+    public void Send_ConnectionError_IsReportedOnceInList(string strAddress, string strPort, string strMessage)
+    {
+        Open(strAddress, strPort ?? FreePort().ToString());
+        Find<TextBox>("送信データ_textBox").Text = "AB%0D%0A";
+        Find<Button>("送信_button").PerformClick();
+        ListBox listBox = Find<ListBox>("ReceiveData_listBox");
+        // One entry and no "再試行": the error is reported without a retry.
+        Assert.Single(listBox.Items);
+        if (strMessage != null)
+        {
+            Assert.Equal(strMessage, listBox.Items[0]);
+        }
+    }
+
+    [Fact]
+    public void Resize_GrowsCommunicationGroupAndStaysAtFirstSizeWhenSmaller()
+    {
+        Open("127.0.0.1", "50000");
+        GroupBox groupBox = Find<GroupBox>("通信_groupBox");
+        TextBox textBox = Find<TextBox>("送信データ_textBox");
+        ListBox listBox = Find<ListBox>("ReceiveData_listBox");
+        System.Drawing.Size sizeForm = form.Size, sizeGroup = groupBox.Size, sizeText = textBox.Size, sizeList = listBox.Size;
+
+        form.Size = new System.Drawing.Size(sizeForm.Width - 50, sizeForm.Height - 50);
+        Assert.Equal(sizeGroup, groupBox.Size);
+        Assert.Equal(sizeList, listBox.Size);
+
+        // The list's height keeps to whole items, so the form grows by two of them.
+        int intGrowth = listBox.ItemHeight * 2;
+        form.Size = new System.Drawing.Size(sizeForm.Width + intGrowth, sizeForm.Height + intGrowth);
+        Assert.Equal(new System.Drawing.Size(sizeGroup.Width + intGrowth, sizeGroup.Height + intGrowth), groupBox.Size);
+        Assert.Equal(sizeText.Width + intGrowth, textBox.Width);
+        Assert.Equal(new System.Drawing.Size(sizeList.Width + intGrowth, sizeList.Height + intGrowth), listBox.Size);
+    }
+
+    [Fact]
+    public void ReceiveList_SplitsAtCarriageReturnAndKeepsNewest500()
+    {
+        Open("127.0.0.1", "50000");
+        ListBox listBox = Find<ListBox>("ReceiveData_listBox");
+        form.SetReceiveData_listBox("a\r\rb\nc");
+        Assert.Equal(new object[] { "a", "b\nc" }, listBox.Items.Cast<object>());
+
+        string[] strLines = new string[500];
+        for (int i = 0; i < strLines.Length; i++)
+        {
+            strLines[i] = i.ToString();
+        }
+        form.SetReceiveData_listBox(string.Join("\r", strLines));
+        Assert.Equal(500, listBox.Items.Count);
+        Assert.Equal("0", listBox.Items[0]);
+        Assert.Equal("499", listBox.Items[499]);
+    }
+}
