@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using System.Threading;
 using System.Windows.Forms;
 using Access_Network_IP;
 using Xunit;
@@ -94,6 +96,34 @@ public class FormTests : IDisposable
         form.Close();
         Assert.Equal(new[] { "127.0.0.1", "50001" }, File.ReadAllLines("Network_Param.txt"));
         Assert.Equal(new[] { "127.0.0.1", "50000" }, File.ReadAllLines("Network_Param.old"));
+    }
+
+    [Fact]
+    public void Send_ShowsEachReplyFromTheDevice_OnANewConnection()
+    {
+        int intPort = FreePort();
+        StringWriter deviceOutput = new StringWriter();
+        TextWriter oldOutput = Console.Out;
+        Console.SetOut(deviceOutput);
+        try
+        {
+            new Thread(() => EchoDevice.Program.Main(new[] { intPort.ToString() })) { IsBackground = true }.Start();
+            Assert.True(SpinWait.SpinUntil(() => deviceOutput.ToString().Contains("Listening"), 5000));
+
+            Open("127.0.0.1", intPort.ToString());
+            TextBox textBox = Find<TextBox>("送信データ_textBox");
+            textBox.Text = "AB%0D%0A";
+            Find<Button>("送信_button").PerformClick();
+            textBox.Text = "5%25%0d%0a";
+            Find<Button>("送信_button").PerformClick();
+
+            Assert.Equal(new object[] { "AB%0D%0A", "5%25%0D%0A" }, Find<ListBox>("ReceiveData_listBox").Items.Cast<object>());
+            Assert.Equal(2, Regex.Matches(deviceOutput.ToString(), "Connected").Count);
+        }
+        finally
+        {
+            Console.SetOut(oldOutput);
+        }
     }
 
     [Theory]
