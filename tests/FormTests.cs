@@ -35,7 +35,7 @@ public class FormTests : IDisposable
     }
 
     // Opens the form as Program.Main does, with the given lines in Network_Param.txt (none: no file).
-    private Access_Network_IP_Form Open(params string[] strParamLines)
+    private void Open(params string[] strParamLines)
     {
         if (strParamLines.Length > 0)
         {
@@ -44,7 +44,6 @@ public class FormTests : IDisposable
         form = new Access_Network_IP_Form();
         form.Show();
         Application.DoEvents();
-        return form;
     }
 
     private T Find<T>(string strName) where T : Control
