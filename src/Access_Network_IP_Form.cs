@@ -25,10 +25,8 @@ public class CommonModules
             int intSourceDataPoint;
             int intConvertDataPoint = 0;
 
-            // The output buffer is fixed at 4096 bytes, so longer input throws
-            // IndexOutOfRangeException at the store on line 97 or 72. Line 72 is outside the try,
-            // so that exception propagates to the caller.
-            byteConvertData = new byte[4096];
+            // Every character gives at most one byte, so the output never outgrows the input.
+            byteConvertData = new byte[strSourceData.Length];
 
             for (intSourceDataPoint = 0; intSourceDataPoint < strSourceData.Length; intSourceDataPoint++)
             {
@@ -297,10 +295,7 @@ namespace Access_Network_IP
         {
             //EXEファイルのあるフォルダを取得
             string strProgramName = "Access_Network_IP.exe";
-            // The full path is resolved against the current working directory, not the
-            // executable's folder, so the settings file follows the directory the app was launched
-            // from.
-            string strFullPassName = Path.GetFullPath(strProgramName);
+            string strFullPassName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, strProgramName);
             // The file name is cut off the end, which keeps the trailing separator, so appending
             // "Network_Param.txt" builds a valid path.
             PUB_strCurrentPath = strFullPassName.Substring(0, strFullPassName.Length - strProgramName.Length);
@@ -361,7 +356,10 @@ namespace Access_Network_IP
                     return;
                 }
             }
-            catch { }
+            catch
+            {
+                MessageBox.Show("Network_Paramの保存に失敗しました。");
+            }
         }
 
         private void Access_Network_IP_Form_Resize(object sender, EventArgs e)
@@ -603,8 +601,7 @@ namespace Access_Network_IP
                 SetReceiveData_listBox("サーバアドレスが正しくありません。");
                 intResult = 2;
             }
-            // A return value of 2 or more is treated by Access_TCP as a parameter error and stops
-            // the retries. Code 4, a connect failure, also falls in this range.
+            // Access_TCP stops the retries on 2 and 3, and retries on 4, a connect failure.
             return intResult;
         }
 
@@ -619,8 +616,8 @@ namespace Access_Network_IP
                     return 0;
                 }
 
-                // A client that is no longer Connected is neither closed nor nulled here, so the
-                // result is 1. Network接続 then replaces it on the next attempt.
+                // A client that is no longer Connected is closed too, but the result stays 1.
+                // Network接続 then replaces it on the next attempt.
                 if (tcpClient.Connected)
                 {
                     //NetworkStreamが正しく作成されないことがあるため
@@ -630,6 +627,10 @@ namespace Access_Network_IP
                     }
                     tcpClient.Close();
                     intResult = 0;
+                }
+                else
+                {
+                    tcpClient.Close();
                 }
             }
             catch
@@ -756,9 +757,7 @@ namespace Access_Network_IP
             intResult = Network接続();
             if (intResult != 0)
             {
-                // Network接続 never returns 1, so every failure reaches the parameter-error branch
-                // and the retry-with-wait branch is not used.
-                if (intResult > 1)
+                if ((intResult == 2) || (intResult == 3))
                 {
                     return "接続パラメータエラー";
                 }

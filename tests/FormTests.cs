@@ -9,19 +9,20 @@ using System.Windows.Forms;
 using Access_Network_IP;
 using Xunit;
 
-// The form reads Network_Param.txt from the working directory, which is one per process.
+// The form reads Network_Param.txt from the program's folder, which is one for all tests.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class FormTests : IDisposable
 {
-    private readonly string strOldDirectory = Environment.CurrentDirectory;
-    private readonly string strDirectory = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+    private readonly string strParamFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Network_Param.txt");
+    private readonly string strOldParamFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Network_Param.old");
+    private readonly TextWriter oldOutput = Console.Out;
     private Access_Network_IP_Form form;
 
     public FormTests()
     {
-        Directory.CreateDirectory(strDirectory);
-        Environment.CurrentDirectory = strDirectory;
+        File.Delete(strParamFile);
+        File.Delete(strOldParamFile);
     }
 
     public void Dispose()
@@ -30,8 +31,9 @@ public class FormTests : IDisposable
         {
             form.Close();
         }
-        Environment.CurrentDirectory = strOldDirectory;
-        Directory.Delete(strDirectory, true);
+        Console.SetOut(oldOutput);
+        File.Delete(strParamFile);
+        File.Delete(strOldParamFile);
     }
 
     // Opens the form as Program.Main does, with the given lines in Network_Param.txt (none: no file).
@@ -39,7 +41,7 @@ public class FormTests : IDisposable
     {
         if (strParamLines.Length > 0)
         {
-            File.WriteAllLines("Network_Param.txt", strParamLines);
+            File.WriteAllLines(strParamFile, strParamLines);
         }
         form = new Access_Network_IP_Form();
         form.Show();
@@ -58,6 +60,16 @@ public class FormTests : IDisposable
         int intPort = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
         return intPort;
+    }
+
+    // Starts the device stand-in on the port and waits until it listens; returns what it writes.
+    private static StringWriter StartDevice(int intPort)
+    {
+        StringWriter deviceOutput = new StringWriter();
+        Console.SetOut(deviceOutput);
+        new Thread(() => EchoDevice.Program.Main(new[] { intPort.ToString() })) { IsBackground = true }.Start();
+        Assert.True(SpinWait.SpinUntil(() => deviceOutput.ToString().Contains("Listening"), 5000));
+        return deviceOutput;
     }
 
     [Fact]
@@ -93,54 +105,58 @@ public class FormTests : IDisposable
         Open("127.0.0.1", "50000");
         Find<TextBox>("TCP_PortNumber_textBox").Text = "50001";
         form.Close();
-        Assert.Equal(new[] { "127.0.0.1", "50001" }, File.ReadAllLines("Network_Param.txt"));
-        Assert.Equal(new[] { "127.0.0.1", "50000" }, File.ReadAllLines("Network_Param.old"));
+        Assert.Equal(new[] { "127.0.0.1", "50001" }, File.ReadAllLines(strParamFile));
+        Assert.Equal(new[] { "127.0.0.1", "50000" }, File.ReadAllLines(strOldParamFile));
     }
 
     [Fact]
     public void Send_ShowsEachReplyFromTheDevice_OnANewConnection()
     {
         int intPort = FreePort();
-        StringWriter deviceOutput = new StringWriter();
-        TextWriter oldOutput = Console.Out;
-        Console.SetOut(deviceOutput);
-        try
-        {
-            new Thread(() => EchoDevice.Program.Main(new[] { intPort.ToString() })) { IsBackground = true }.Start();
-            Assert.True(SpinWait.SpinUntil(() => deviceOutput.ToString().Contains("Listening"), 5000));
+        StringWriter deviceOutput = StartDevice(intPort);
 
-            Open("127.0.0.1", intPort.ToString());
-            TextBox textBox = Find<TextBox>("送信データ_textBox");
-            textBox.Text = "AB%0D%0A";
-            Find<Button>("送信_button").PerformClick();
-            textBox.Text = "5%25%0d%0a";
-            Find<Button>("送信_button").PerformClick();
+        Open("127.0.0.1", intPort.ToString());
+        TextBox textBox = Find<TextBox>("送信データ_textBox");
+        textBox.Text = "AB%0D%0A";
+        Find<Button>("送信_button").PerformClick();
+        textBox.Text = "5%25%0d%0a";
+        Find<Button>("送信_button").PerformClick();
 
-            Assert.Equal(new object[] { "AB%0D%0A", "5%25%0D%0A" }, Find<ListBox>("ReceiveData_listBox").Items.Cast<object>());
-            Assert.Equal(2, Regex.Matches(deviceOutput.ToString(), "Connected").Count);
-        }
-        finally
+        Assert.Equal(new object[] { "AB%0D%0A", "5%25%0D%0A" }, Find<ListBox>("ReceiveData_listBox").Items.Cast<object>());
+        Assert.Equal(2, Regex.Matches(deviceOutput.ToString(), "Connected").Count);
+    }
+
+    [Fact]
+    public void Send_RefusedConnection_IsRetriedUntilTheDeviceListens()
+    {
+        int intPort = FreePort();
+        Open("127.0.0.1", intPort.ToString());
+        ListBox listBox = Find<ListBox>("ReceiveData_listBox");
+        // The device starts while the form waits to try again.
+        listBox.SelectedIndexChanged += (sender, e) =>
         {
-            Console.SetOut(oldOutput);
-        }
+            if ((string)listBox.SelectedItem == "TCP接続エラー　：　再試行")
+            {
+                StartDevice(intPort);
+            }
+        };
+        Find<TextBox>("送信データ_textBox").Text = "AB%0D%0A";
+        Find<Button>("送信_button").PerformClick();
+
+        // The first entry is the socket's message for the refused connection.
+        Assert.Equal(new object[] { "TCP接続エラー　：　再試行", "AB%0D%0A" }, listBox.Items.Cast<object>().Skip(1));
     }
 
     [Theory]
     [InlineData("127.0.0.x", "50000", "サーバアドレスが正しくありません。")]
     [InlineData("127.0.0.1", "port", "ポート番号が正しくありません。")]
-    [InlineData("127.0.0.1", null, null)]
-    public void Send_ConnectionError_IsReportedOnceInList(string strAddress, string strPort, string strMessage)
+    public void Send_ParameterError_IsReportedOnceInList(string strAddress, string strPort, string strMessage)
     {
-        Open(strAddress, strPort ?? FreePort().ToString());
+        Open(strAddress, strPort);
         Find<TextBox>("送信データ_textBox").Text = "AB%0D%0A";
         Find<Button>("送信_button").PerformClick();
-        ListBox listBox = Find<ListBox>("ReceiveData_listBox");
         // One entry and no "再試行": the error is reported without a retry.
-        Assert.Single(listBox.Items);
-        if (strMessage != null)
-        {
-            Assert.Equal(strMessage, listBox.Items[0]);
-        }
+        Assert.Equal(new object[] { strMessage }, Find<ListBox>("ReceiveData_listBox").Items.Cast<object>());
     }
 
     [Fact]
