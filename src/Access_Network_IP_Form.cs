@@ -295,10 +295,10 @@ namespace Access_Network_IP
         {
             //EXEファイルのあるフォルダを取得
             string strProgramName = "Access_Network_IP.exe";
-            string strFullPassName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, strProgramName);
+            string strFullPathName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, strProgramName);
             // The file name is cut off the end, which keeps the trailing separator, so appending
             // "Network_Param.txt" builds a valid path.
-            PUB_strCurrentPath = strFullPassName.Substring(0, strFullPassName.Length - strProgramName.Length);
+            PUB_strCurrentPath = strFullPathName.Substring(0, strFullPathName.Length - strProgramName.Length);
 
             Screen myScreen = Screen.PrimaryScreen;
             // The 60 pixels are held back from the screen height; when the form is taller it is
@@ -374,16 +374,16 @@ namespace Access_Network_IP
             {
                 // Controls only grow: when the form is smaller than its default, the widths are
                 // left as they are.
-                int intSaSaMoto = this.Width - GLB_intDefaultFormWidth;
-                通信_groupBox.Width = GLB_intDefault通信_groupBoxWidth + intSaSaMoto;
-                送信データ_textBox.Width = GLB_intDefault送信データ_textBoxWidth + intSaSaMoto;
-                ReceiveData_listBox.Width = GLB_intDefaultReceiveData_listBoxWidth + intSaSaMoto;
+                int intWidthDifference = this.Width - GLB_intDefaultFormWidth;
+                通信_groupBox.Width = GLB_intDefault通信_groupBoxWidth + intWidthDifference;
+                送信データ_textBox.Width = GLB_intDefault送信データ_textBoxWidth + intWidthDifference;
+                ReceiveData_listBox.Width = GLB_intDefaultReceiveData_listBoxWidth + intWidthDifference;
             }
             if (this.Height >= GLB_intDefaultFormHeight)
             {
-                int intSaSaTate = this.Height - GLB_intDefaultFormHeight;
-                通信_groupBox.Height = GLB_intDefault通信_groupBoxHeight + intSaSaTate;
-                ReceiveData_listBox.Height = GLB_intDefaultReceiveData_listBoxHeight + intSaSaTate;
+                int intHeightDifference = this.Height - GLB_intDefaultFormHeight;
+                通信_groupBox.Height = GLB_intDefault通信_groupBoxHeight + intHeightDifference;
+                ReceiveData_listBox.Height = GLB_intDefaultReceiveData_listBoxHeight + intHeightDifference;
             }
         }
 
