@@ -131,7 +131,7 @@ public class CommonModules
         public Convert2CharToByte(string strSourceData)
         {
             boolResult = false;
-            byteConvert = (byte)0x00;
+            byteConvert = 0x00;
 
             if (strSourceData == "")
             {
@@ -681,11 +681,8 @@ namespace Access_Network_IP
             }
             else
             {
-                string strResult;
-                strResult = "";                 //受信データを文字列に変換
-                strResult = ASCII文字表示データ作成_TCP(intResultLength, bytes);
-
-                return strResult;
+                //受信データを文字列に変換
+                return ASCII文字表示データ作成_TCP(intResultLength, bytes);
             }
         }
 
@@ -848,14 +845,13 @@ namespace Access_Network_IP
             }
 
             //ASCII文字だけ入力されているかチェック
-            byte btTemp = 0;
             for (int i = 0; i < strSendData.Length; i++)
             {
                 try
                 {
                     // Only characters up to U+00FF pass, which means Latin-1 characters pass as
                     // well as ASCII.
-                    btTemp = Convert.ToByte(Convert.ToChar(strSendData.Substring(i, 1)));
+                    Convert.ToByte(Convert.ToChar(strSendData.Substring(i, 1)));
                 }
                 catch
                 {
@@ -939,17 +935,11 @@ namespace Access_Network_IP
                 return;
             }
 
-            int intLine;
             // Only CR splits lines; LF stays inside an entry, and empty pieces such as those from
             // "\r\r" are skipped.
             string[] splitArray = strData.Split('\r');
-            intLine = 0;
-            foreach (string s in splitArray)
-            {
-                intLine++;
-            }
             ReceiveData_listBox.Enabled = false;
-            for (int i = 0; i < intLine; i++)
+            for (int i = 0; i < splitArray.Length; i++)
             {
                 // The list is capped at 500 entries by dropping the oldest one before each add.
                 if (ReceiveData_listBox.Items.Count >= 500)
